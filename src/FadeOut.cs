@@ -80,18 +80,26 @@ public class FadeOut : MonoBehaviour {
 			if(spriteRenderer)
 			{
 				color = spriteRenderer.color;
+				color.a = alpha / 255;
+				spriteRenderer.color = color;
 			}
 			else if(rawImage)
 			{
 				color = rawImage.color;
+				color.a = alpha / 255;
+				rawImage.color = color;
 			}
 			else if(image)
 			{
 				color = image.color;
+				color.a = alpha / 255;
+				image.color = color;
 			}
 			else if(text)
 			{
 				color = text.color;
+				color.a = alpha / 255;
+				text.color = color;
 			}
 	
 			if(GoUp)

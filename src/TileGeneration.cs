@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TileGeneration : MonoBehaviour
+{
+	public static int cycle;
+}

@@ -1,0 +1,10 @@
+namespace Tilemaps
+{
+	public enum ParamType
+	{
+		Int,
+		Float,
+		String,
+		Bool
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Transition : MonoBehaviour
+{
+	public static bool ButtonPressed;
+}
