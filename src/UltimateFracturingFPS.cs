@@ -3,12 +3,13 @@ using UnityEngine;
 public class UltimateFracturingFPS : MonoBehaviour
 {
 	public GameObject ball;
-	public float ballSpeed = 40f;
 	public int balls = 20;
 	public float speed = 8f;
 	public float meter;
 	public int numberOfRipad;
 	public int blueHits;
+
+	private const float ballSpeed = 40f;
 
 	// The distance mark that a bonus hit must pass to grant a rapid fire.
 	private float mark = 500f;

@@ -673,7 +673,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Escape, UpArrow, DownArrow, Space, Mouse0, Mouse1 }
+	public enum KeyCode { None, Escape, UpArrow, DownArrow, Mouse0, Mouse1 }
 	public enum ForceMode { Acceleration }
 	public enum HideFlags { None, DontSave }
 	public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }

@@ -133,6 +133,18 @@ public class RuleTests : World
 	}
 
 	[Fact]
+	public void LeaderboardSignsInFirst()
+	{
+		PlayerPrefs.SetInt("Score", 30);
+		Host.Start();
+		Engine.Frame();
+		Leaderboard.instance.openLeaderboard();
+		Assert.DoesNotContain("Leaderboards", log.ToString());
+		Run("wait 0.05");
+		Assert.Contains("Leaderboards: best_score = 30", log.ToString());
+	}
+
+	[Fact]
 	public void InterstitialEndSavesTheScoreAndRoutesByItsCode()
 	{
 		Play();
