@@ -60,10 +60,10 @@ public class FadeOut : MonoBehaviour {
         // fade.
         Time.timeScale = 1f;
 
-            if(GameOver)
+            if(GameOver && !IsInvoking(nameof(ProcessInterstitial)))
             {
-                // This Invoke is queued again on every active frame, so Market.GameOver fires
-                // repeatedly while the object stays active.
+                // Queued only when none is pending, and the call hides the object, so each time it
+                // is shown Market.GameOver fires once, 1.3 seconds later.
                 this.Invoke(nameof(ProcessInterstitial), 1.3f);
             }
 
@@ -142,5 +142,6 @@ public class FadeOut : MonoBehaviour {
     public void ProcessInterstitial()
     {
         Market.GameOver();
+        Deactivate();
     }
 }

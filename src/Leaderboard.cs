@@ -107,8 +107,8 @@ public class Leaderboard : MonoBehaviour
     {
         if (show_leaderboard)
         {
-            submit_score();
             show_leaderboard = false;
+            submit_score();
         }
 
     }

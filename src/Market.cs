@@ -39,11 +39,11 @@ public class Market : MonoBehaviour
 	// Use this for initialization
 	void Awake () 
 	{
-		// Only the first Market persists; later copies are destroyed, yet the play counter below
-		// still runs in each Awake.
+		// Only the first Market persists; later copies are destroyed before the play counter below.
 		if (Instance)
 		{
 			Destroy(gameObject);
+			return;
 		}
 		else
 		{
@@ -62,13 +62,12 @@ public class Market : MonoBehaviour
 			PlayerPrefs.SetInt("Rate",1);
 		}
 
-		// Incremented once per Awake; the rate prompt appears every fifth count until the user
-		// rates or declines.
+		// Incremented once per launch, by the Market that persists; the rate prompt appears every
+		// fifth count until the user rates or declines.
 		PlayerPrefs.SetInt("Played",PlayerPrefs.GetInt("Played")+1);
 
 		if(PlayerPrefs.GetInt("Rate") == 1 && PlayerPrefs.GetInt("Played") % 5 == 0 )
 		{
-			// Note that showRateus can run on an instance that has just been destroyed.
 			Invoke("showRateus",5f);
 		}
 	}
@@ -125,7 +124,7 @@ public class Market : MonoBehaviour
 
 		else if (!triggerIsScene && trigger != null && trigger != string.Empty && trigger.Length > 0)
 		{
-			var screen = GetCurrentScreen ();
+			var screen = GetScreen (trigger);
 			SetActive (screen.parentName, screen.parentExceptions, screen.toParentName, screen.toParentExceptions, screen.name);
 		}
 

@@ -113,7 +113,7 @@ public class JobTests : World
 	{
 		var player = Play();
 		PlayToGameOver();
-		var state = Run("click Continue_withVideo");
+		var state = Run("click Continue_withVideo", "wait 1.5");
 		Assert.Contains("Canvas/HudPanel/BallText = 20", state);
 		Assert.DoesNotContain("Canvas/GameOverPanel", state);
 		Assert.Equal(8, player.speed);

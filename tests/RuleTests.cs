@@ -14,8 +14,8 @@ public class RuleTests : World
 		var intro = new GameObject("Intro");
 		intro.transform.SetParent(GameObject.Find("Canvas").transform);
 		Market.Instance.triggerIsScene = false;
+		Market.Instance.trigger = "Intro";
 		Market.Instance.screenList.Add(new ScreenInfo { name = "Intro", parentName = "Canvas", toParentName = "Canvas" });
-		Market.CurrentScreen = "Intro";
 		Assert.StartsWith("scene Splash, screen Intro", Run("wait 3.1"));
 		Assert.True(intro.activeSelf);
 
@@ -136,12 +136,13 @@ public class RuleTests : World
 	public void LeaderboardSignsInFirst()
 	{
 		PlayerPrefs.SetInt("Score", 30);
+		PlayerPrefs.SetFloat("Meters", 120.4f);
 		Host.Start();
 		Engine.Frame();
 		Leaderboard.instance.openLeaderboard();
 		Assert.DoesNotContain("Leaderboards", log.ToString());
 		Run("wait 0.05");
-		Assert.Contains("Leaderboards: best_score = 30", log.ToString());
+		Assert.Contains("Leaderboards: best_score = 30 best_distance = 120", log.ToString());
 	}
 
 	[Fact]

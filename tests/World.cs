@@ -34,8 +34,8 @@ public abstract class World
 		return GameObject.Find("Main Camera").GetComponent<UltimateFracturingFPS>();
 	}
 
-	// One hit on the glass ahead, four throws that miss, and the game-over panel.
-	protected static string PlayToGameOver() => Run("tap 360 640", "tap 100 640", "tap 100 640", "tap 100 640", "tap 100 640", "wait 8");
+	// One hit on the glass ahead, four throws that miss, and the game-over panel, just shown.
+	protected static string PlayToGameOver() => Run("tap 360 640", "tap 100 640", "tap 100 640", "tap 100 640", "tap 100 640", "wait 6.5");
 
 	protected static GameObject Child(string name) => Market.GetChild("Canvas", name);
 }
