@@ -31,7 +31,7 @@ public class GamePlay : MonoBehaviour {
         {
             AudioSource music = Camera.main.transform.Find("BackgroundMusic").GetComponent<AudioSource>();
             // The stored sound value is 0 or 1, so the music is either muted or at full volume.
-            music.volume = (float)PlayerPrefs.GetInt("Sound");
+            music.volume = PlayerPrefs.GetInt("Sound");
         }
 
         AudioListener.volume = 1f;
