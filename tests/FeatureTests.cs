@@ -5,8 +5,8 @@ using UnityEngine.PostProcessing;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of ../shared/jobs.md, in its order.
-public class JobTests : World
+// One test for each thing the game and its packages offer.
+public class FeatureTests : World
 {
 	[Fact]
 	public void SplashLeadsToTheMenuAndOneMarketStays()
